@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 
 namespace Utilities
 {
@@ -18,7 +19,7 @@ namespace Utilities
             }
             if (!File.Exists(Path.dbPath))
             {
-                String exec_path = System.IO.Path.GetDirectoryName(codeBase).Replace("file:\\", "");
+                String exec_path = System.IO.Path.GetDirectoryName(new Uri(codeBase).LocalPath);
                 File.Copy(exec_path + "\\Resources\\Db\\Info.mdb", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + dbPath);
             }
 
@@ -29,6 +30,11 @@ namespace Utilities
                 Directory.CreateDirectory(myDocumentPath);
             }
             Path.documentPath = myDocumentPath;
+        }
+
+        public static IWebProxy GetProxy()
+        {
+            return WebRequest.DefaultWebProxy;
         }
 
         #region AppUpdetesOperations

@@ -11,6 +11,10 @@ namespace Utilities
 
         public void traceSystemInfo(String vs, String appInfo)
         {
+            Trace.WriteLine("Version: " + vs);
+            Trace.WriteLine("Application: " + appInfo);
+            Trace.WriteLine("OS: " + Environment.OSVersion);
+            Trace.WriteLine("Runtime: " + Environment.Version);
         }
 
         public void initTraceListener()
@@ -30,6 +34,8 @@ namespace Utilities
 
         public static void LogException(String msg, Exception e)
         {
+            Trace.WriteLine(DateTime.Now + " " + msg);
+            Trace.WriteLine(e);
         }
 
         public static void LogCurrentStack()
@@ -38,6 +44,7 @@ namespace Utilities
             for (Int32 i = 0; i < st.FrameCount; i++)
             {
                 StackFrame sf = st.GetFrame(i);
+                Trace.WriteLine(sf.GetMethod() + " at " + sf.GetFileName() + ":" + sf.GetFileLineNumber());
             }
         }
     }

@@ -10,7 +10,7 @@ namespace Utilities
         {
             HttpWebResponse response;
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
-            request.Proxy = Google.GData.Client.Utilities.CommonOperations.GetProxy();
+            request.Proxy = CommonOperations.GetProxy();
 
             try
             {

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.IO;
 using System.Text;
-using Google.GData.Client.Utilities;
 using System.Xml;
 using Utilities;
 using System.Reflection;
