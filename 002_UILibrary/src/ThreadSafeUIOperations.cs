@@ -47,8 +47,7 @@ namespace UILibrary
 
         private void AddListBoxItemThreadSafe(CheckedListBox Ctrl, string Msg, bool CheckState)
         {
-            // CheckState is ignored; items are always added unchecked.
-            Ctrl.Items.Add(Msg, false);
+            Ctrl.Items.Add(Msg, CheckState);
         }
 
         private void AddSimpleListBoxItemThreadSafe(ListView Ctrl, ListViewItem Msg)
@@ -117,10 +116,9 @@ namespace UILibrary
             if (Ctrl.InvokeRequired)
             {
                 ListBoxItemDelegate dlate = new ListBoxItemDelegate(AddListBoxItemThreadSafe);
-                // False is passed in place of CheckState, matching the direct path below.
-                Ctrl.BeginInvoke(dlate, new object[] { Ctrl, Msg, false });
+                Ctrl.BeginInvoke(dlate, new object[] { Ctrl, Msg, CheckState });
             }
-            else AddListBoxItemThreadSafe(Ctrl, Msg ,false);
+            else AddListBoxItemThreadSafe(Ctrl, Msg ,CheckState);
         }
 
         public void AddSimpleListBoxItem(ListView Ctrl, ListViewItem Msg)
