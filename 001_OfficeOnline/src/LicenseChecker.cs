@@ -18,13 +18,13 @@ namespace OfficeOnline
     {
 
         /// <summary>
-        /// Returns false once registration is done, either earlier or in this call. Returns true
+        /// Returns true once registration is done, either earlier or in this call. Returns false
         /// when the dialog is cancelled or any step throws.
         /// </summary>
         public bool isLicenseValid(DbOperations dbOperations) 
         {
 
-            bool ret = true;
+            bool ret = false;
 
             try
             {
@@ -50,12 +50,12 @@ namespace OfficeOnline
                     {
                         // set new values in registry
                         sk1.SetValue("FirstRun", 0);
-                        ret = false;
+                        ret = true;
                     }
                 }
                 else
                 {
-                    ret = false;
+                    ret = true;
                 }
             }
             catch (Exception ex)
