@@ -25,7 +25,7 @@ public class LicenseTests
         finally
         {
             cancel.Dispose();
-            if (saved == null) key.DeleteValue("FirstRun");
+            if (saved == null) Registry.CurrentUser.DeleteSubKeyTree(KEY);
             else key.SetValue("FirstRun", saved);
         }
     }
