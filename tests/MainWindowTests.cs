@@ -84,4 +84,22 @@ public class MainWindowTests
         new Updater("OfficeOnline", "1.0.0.0").loadManifest("http://updates.example/downloads/UpdateManifest.xml", local);
         Assert.Equal("1.0.0.0", new UpdateUtilities().parseLocalManifest(local, "OfficeOnline", "AvailableVersion"));
     }
+
+    [Fact]
+    public void AFailedDownloadIsLoggedAndNothingIsStarted()
+    {
+        StringWriter log = new StringWriter();
+        TextWriterTraceListener listener = new TextWriterTraceListener(log);
+        Trace.Listeners.Add(listener);
+        bool completed = false;
+        new Downloader("http://updates.example/downloads/Missing.exe", Path.GetTempFileName(), appPath => completed = true).Start();
+
+        for (int wait = 0; wait < 100 && !log.ToString().Contains("downloadNewVersion error"); wait++)
+        {
+            System.Threading.Thread.Sleep(100);
+        }
+        Trace.Listeners.Remove(listener);
+        Assert.Contains("downloadNewVersion error: The remote server returned an error: (404)", log.ToString());
+        Assert.False(completed);
+    }
 }

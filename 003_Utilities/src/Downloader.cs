@@ -22,10 +22,17 @@ namespace Utilities
         #region downloadThread
         private void RunThread()
         {
-            UpdateUtilities util = new UpdateUtilities();
-            Stream response = util.loadFromWeb(m_url);
-            CommonOperations.DoSaveContent(response, m_localPath);
-            onDownloadComplete(m_localPath);
+            try
+            {
+                UpdateUtilities util = new UpdateUtilities();
+                Stream response = util.loadFromWeb(m_url);
+                CommonOperations.DoSaveContent(response, m_localPath);
+                onDownloadComplete(m_localPath);
+            }
+            catch (Exception exp)
+            {
+                TraceWrapper.LogException("downloadNewVersion error: " + exp.Message, exp);
+            }
         }
 
         public void Start()
