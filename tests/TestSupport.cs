@@ -16,11 +16,19 @@ static class TestSupport
     /// </summary>
     public static DbOperations NewDb()
     {
+        return new DbOperations(new DbManager(NewDbFile()));
+    }
+
+    /// <summary>
+    /// A copy of the shipped Info.mdb in a new temporary folder.
+    /// </summary>
+    public static string NewDbFile()
+    {
         string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         Directory.CreateDirectory(folder);
         string db = Path.Combine(folder, "Info.mdb");
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Db", "Info.mdb"), db);
-        return new DbOperations(new DbManager(db));
+        return db;
     }
 
     /// <summary>

@@ -22,14 +22,17 @@ public class UtilitiesTests
     }
 
     [Fact]
-    public void CredentialsAreLoadedBackOnlyWhenRemembered()
+    public void CredentialsAreLoadedBackOnlyWhenRememberedAndThePasswordIsNotStoredAsText()
     {
-        DbOperations db = TestSupport.NewDb();
+        string file = TestSupport.NewDbFile();
+        DbOperations db = new DbOperations(new DbManager(file));
         DataType.Credentials saved = new DataType.Credentials();
         saved.m_Cred.Username = "ada@example.com";
         saved.m_password = "secret";
         saved.m_remember = true;
         db.DoSaveCredentials(saved);
+        Assert.Contains("ada@example.com", File.ReadAllText(file));
+        Assert.DoesNotContain("secret", File.ReadAllText(file));
 
         DataType.Credentials loaded = new DataType.Credentials();
         db.DoLoadCredentials(loaded);

@@ -1,6 +1,8 @@
 using System;
 using System.Data.OleDb;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using Google.GData.Client;
 
 namespace Utilities
@@ -30,7 +32,8 @@ namespace Utilities
                                   "(@Email, @Password)";
                         OleDbParameter[] dbCollection = {
                             new OleDbParameter("@Email", cred.m_Cred.Username),
-                            new OleDbParameter("@Password", cred.m_password)};
+                            new OleDbParameter("@Password", Convert.ToBase64String(ProtectedData.Protect(
+                                Encoding.UTF8.GetBytes(cred.m_password), null, DataProtectionScope.CurrentUser)))};
                         conn.ExecuteNonQuery(command, dbCollection);
                     }
                 }
@@ -53,7 +56,8 @@ namespace Utilities
                     reader.Read();
 
                     cred.m_Cred.Username = (String)reader["Email"];
-                    cred.m_password = (String)reader["Password"];
+                    cred.m_password = Encoding.UTF8.GetString(ProtectedData.Unprotect(
+                        Convert.FromBase64String((String)reader["Password"]), null, DataProtectionScope.CurrentUser));
                     cred.m_remember = true;
                 }
             }
