@@ -102,6 +102,7 @@ namespace Utilities
                     reader.Read();
 
                     info.m_FullName = (String)reader["LocalFileName"];
+                    reader.Close();
                     // check the file to exist
                     FileInfo fi = new FileInfo(info.m_FullName);
                     if (!fi.Exists)

@@ -111,6 +111,11 @@ namespace System.Data.OleDb
             get { return m_reader[name]; }
         }
 
+        public void Close()
+        {
+            m_reader.Close();
+        }
+
         public void Dispose()
         {
             m_reader.Dispose();
