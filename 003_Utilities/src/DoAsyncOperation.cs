@@ -20,7 +20,10 @@ namespace Utilities
                 OperationDelegate actionDelegate = (OperationDelegate)Ar.AsyncState;
                 actionDelegate.EndInvoke(Ar);
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                TraceWrapper.LogException("DoIterationASync error: " + e.Message, e);
+            }
             finally
             {
                 m_Finish();
@@ -67,7 +70,10 @@ namespace Utilities
                 OperationDelegate actionDelegate = (OperationDelegate)Ar.AsyncState;
                 actionDelegate.EndInvoke(Ar);
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                TraceWrapper.LogException("DoOperationASync error: " + e.Message, e);
+            }
             finally
             {
                 m_Finish();
