@@ -75,7 +75,8 @@ namespace Utilities
         public int HandleInComingCall(uint dwCallType, IntPtr htaskCaller,
 	        uint dwTickCount, INTERFACEINFO[] lpInterfaceInfo)
         {
-            return 1;
+            // SERVERCALL_ISHANDLED
+            return 0;
         }
 
         public int RetryRejectedCall(IntPtr htaskCallee, uint dwTickCount, uint dwRejectType)
