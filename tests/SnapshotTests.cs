@@ -64,6 +64,19 @@ public class SnapshotTests
     }
 
     [Fact]
+    public void ControlsWithoutNamesDoNotStopTheSnapshot()
+    {
+        SnapshotManager snapshots = new SnapshotManager();
+        using (Form form = new Form())
+        {
+            form.Controls.Add(new TextBox { Text = "Ada" });
+            form.Controls.Add(new TextBox { Text = "Grace" });
+            snapshots.takeSnapshot("saved", form);
+            Assert.NotNull(snapshots.getSnapshot("saved"));
+        }
+    }
+
+    [Fact]
     public void SettersFromAWorkerThreadReachTheControls()
     {
         ThreadSafeUIOperations ui = new ThreadSafeUIOperations();

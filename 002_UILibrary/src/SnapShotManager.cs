@@ -47,9 +47,8 @@ namespace UILibrary
             foreach (Control c in ctrls)
             {
                 ControlFactory factory = new ControlFactory();
-                // Dictionary.Add throws on a repeated name, so two controls sharing a Name
-                // anywhere in the tree make the save fail.
-                ss.m_collectionControls.Add(c.Name, factory.clone(c));
+                // Controls sharing a Name anywhere in the tree keep the last one's copy.
+                ss.m_collectionControls[c.Name] = factory.clone(c);
             }
             // Overwrites rather than merges, so controls missing from the new capture are dropped
             // from the state.
