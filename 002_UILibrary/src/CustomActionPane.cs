@@ -111,6 +111,7 @@ namespace UILibrary
             MatchWordSize(rc.Left, rc.Top, rc.Right - rc.Left, rc.Bottom - rc.Top);
             Graphics g = m_actionPane.CreateGraphics();
             dpi = g.DpiX;
+            g.Dispose();
             m_actionPane.Show();
 
             fitWindow(m_hPaneWnd, m_actionPane.Handle);
