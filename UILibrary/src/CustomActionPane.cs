@@ -97,7 +97,7 @@ namespace UILibrary
             m_newProc = new Win32Declaration.WndProcDelegate(MineWndProc);
             // The previous procedure is saved before any message can arrive, since MineWndProc
             // forwards to it.
-            m_oldWndProc = (IntPtr)Win32Declaration.SetWindowLong(m_hPaneWnd, GWL_WNDPROC, m_newProc);
+            m_oldWndProc = Win32Declaration.SetWindowLong(m_hPaneWnd, GWL_WNDPROC, m_newProc);
         }
 
 

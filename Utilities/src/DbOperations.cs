@@ -97,7 +97,7 @@ namespace Utilities
                     // find local document
                     String command = "SELECT ID, GoogleDocID, LocalFileName FROM FileLinks WHERE GoogleDocID = @ID";
                     OleDbParameter[] dbCollection = {
-							new OleDbParameter("@ID", ((AtomEntry)info.m_DocEntry).Id.AbsoluteUri) };
+							new OleDbParameter("@ID", info.m_DocEntry.Id.AbsoluteUri) };
                     OleDbDataReader reader = conn.ExecuteQuery(command, dbCollection);
                     reader.Read();
 
@@ -137,8 +137,8 @@ namespace Utilities
                     // add new info
                     command = "INSERT INTO FileLinks (GoogleDocID, LocalFileName) VALUES " +
                               "(@ID, @LOCAL)";
-                    dbParams = (OleDbParameter[])new OleDbParameter[] {
-							new OleDbParameter("@ID", ((AtomEntry)info.m_DocEntry).Id.AbsoluteUri) ,
+                    dbParams = new OleDbParameter[] {
+							new OleDbParameter("@ID", info.m_DocEntry.Id.AbsoluteUri) ,
 							new OleDbParameter("@LOCAL", info.m_FullName) };
                     conn.ExecuteNonQuery(command, dbParams);
                 }
