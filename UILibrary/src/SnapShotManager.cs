@@ -65,15 +65,13 @@ namespace UILibrary
 
         public void takeSnapshot(string stateName, UserControl frm)
         {
-            ArrayList al = new ArrayList();
-            al = GetControls(frm.GetContainerControl() as ContainerControl, null);
+            ArrayList al = GetControls(frm.GetContainerControl() as ContainerControl, null);
             saveControlCollection(stateName, al);
         }
 
         public void takeSnapshot(string stateName, Form frm)
         {
-            ArrayList al = new ArrayList();
-            al = GetControls(frm.GetContainerControl() as ContainerControl, null);
+            ArrayList al = GetControls(frm.GetContainerControl() as ContainerControl, null);
             saveControlCollection(stateName, al);
         }
 
@@ -133,15 +131,13 @@ namespace UILibrary
         /// </summary>
         public void applySnapshot(string stateName, UserControl frm)
         {
-            ArrayList al = new ArrayList();
-            al = GetControls(frm.GetContainerControl() as ContainerControl, null);
+            ArrayList al = GetControls(frm.GetContainerControl() as ContainerControl, null);
             applySnapshotImpl(stateName, al);
         }
 
         public void applySnapshot(string stateName, Form frm)
         {
-            ArrayList al = new ArrayList();
-            al = GetControls(frm.GetContainerControl() as ContainerControl, null);
+            ArrayList al = GetControls(frm.GetContainerControl() as ContainerControl, null);
             applySnapshotImpl(stateName, al);
         }
 
