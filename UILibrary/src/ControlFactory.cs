@@ -35,13 +35,13 @@ namespace UILibrary
             return propertyList;
         }
 
-        public virtual void fillProperties(Control ctrl_orig, Hashtable propertyList)
+        public virtual void fillProperties(Control ctrl, Hashtable propertyList)
         {
-            foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(ctrl_orig))
+            foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(ctrl))
             {
                 if (propertyList.ContainsKey(property.Name))
                 {
-                    property.SetValue(ctrl_orig, propertyList[property.Name]);
+                    property.SetValue(ctrl, propertyList[property.Name]);
                 }
             }
         }

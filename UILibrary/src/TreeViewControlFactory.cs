@@ -23,9 +23,9 @@ namespace UILibrary
             return base.getControlsProperties(ctrl_orig);
         }
 
-        public override void fillProperties(Control ctrl_orig, Hashtable propertyList)
+        public override void fillProperties(Control ctrl, Hashtable propertyList)
         {
-            TreeView treeView = (ctrl_orig as TreeView);
+            TreeView treeView = (ctrl as TreeView);
             treeView.Nodes.Clear();
             foreach (TreeNode node in m_items)
             {
@@ -33,7 +33,7 @@ namespace UILibrary
                 // stored nodes still belong to the source tree.
                 treeView.Nodes.Add((TreeNode)node.Clone());
             }
-            base.fillProperties(ctrl_orig, propertyList);
+            base.fillProperties(ctrl, propertyList);
         }
     }
 }
